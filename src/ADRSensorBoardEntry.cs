@@ -81,9 +81,7 @@ namespace Tormera.Data.Binary
 
         public bool Write(Stream oStream)
         {
-            // The slot is written back as it is stored, without taking one away, so a read and a
-            // write raise it by one.
-            oStream.WriteByte((byte)m_Slot);
+            oStream.WriteByte((byte)(m_Slot >= 0x01 && m_Slot <= 0x0B ? m_Slot - 1 : m_Slot));	// Back to 0 based slot numbering
             oStream.WriteByte((byte)m_BoardType);
             if (m_Extended)
                 oStream.WriteByte(m_RevNumber);

@@ -8,6 +8,14 @@ namespace Tormera.Data.Binary.Tests
     public class BoardEntryTests
     {
         [Fact]
+        public void SensorBoardEntryWritesBackTheSlotByteItRead()
+        {
+            Assert.Equal(new byte[] { 0x00, 0x05 }, Written(new ADRSensorBoardEntry(Bytes(0x00, 0x05))));
+            Assert.Equal(new byte[] { 0x0A, 0x02, 0x07 }, Written(new ADRSensorBoardEntry(Bytes(0x0A, 0x02, 0x07), true)));
+            Assert.Equal(new byte[] { 0xFF, 0x05 }, Written(new ADRSensorBoardEntry(Bytes(0xFF, 0x05))));
+        }
+
+        [Fact]
         public void SerialPortInfoSplitsAndPacksTheSettingsByte()
         {
             // 9600 baud; type 1, operation 2, modem 3.
