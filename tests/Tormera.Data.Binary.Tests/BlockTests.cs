@@ -11,6 +11,10 @@ namespace Tormera.Data.Binary.Tests
     {
         static readonly string NL = Environment.NewLine;
 
+        // Serial and opto on for alarms; serial mask wheel and axle, opto mask wheel and gross.
+        static readonly byte[] AlarmsBlock = { 0x0D, 0x00, 0x21, 0x03, 0x00, 0x09, 0x00,
+            0x88, 0x13, 0x10, 0x27, 0x40, 0x9C, 0x00, 0x00 };
+
         [Fact]
         public void LengthBlockReadsWritesAndPrintsEachBodyInTurn()
         {
@@ -156,9 +160,7 @@ namespace Tormera.Data.Binary.Tests
         [Fact]
         public void ViolationBlockReadsTheLimitsItsMasksSelect()
         {
-            // Serial and opto on for alarms; serial mask wheel and axle, opto mask wheel and gross.
-            var block = new ADRViolationBlock(Bytes(0x0D, 0x00, 0x21, 0x03, 0x00, 0x09, 0x00,
-                0x88, 0x13, 0x10, 0x27, 0x40, 0x9C, 0x00, 0x00));
+            var block = new ADRViolationBlock(Bytes(AlarmsBlock));
 
             Assert.Equal(5000, block.MaxWheelWeight);
             Assert.Equal(10000, block.MaxAxleWeight);
@@ -174,8 +176,7 @@ namespace Tormera.Data.Binary.Tests
         [InlineData(ADRViolationFlag.MaxGrossWeight, false, true, false, true)]
         public void ViolationInUseForEachOutput(ADRViolationFlag flag, bool serial, bool opto, bool both, bool either)
         {
-            var block = new ADRViolationBlock(Bytes(0x0D, 0x00, 0x21, 0x03, 0x00, 0x09, 0x00,
-                0x88, 0x13, 0x10, 0x27, 0x40, 0x9C, 0x00, 0x00));
+            var block = new ADRViolationBlock(Bytes(AlarmsBlock));
 
             Assert.Equal(serial, block.ViolationInUse(flag, ADRViolationOutput.Serial));
             Assert.Equal(opto, block.ViolationInUse(flag, ADRViolationOutput.Opto));
