@@ -124,6 +124,7 @@ namespace Tormera.Data.Binary
 				_wrapPVR = false;
 				_wrapBin = false;
 				_wrapEvent = false;
+				_fileWrapMask = 0;
             }
 			int nPorts = 0;
             // The port count comes only from the type, so a type byte the switch does not know

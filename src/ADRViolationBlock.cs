@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 
 namespace Tormera.Data.Binary
@@ -49,7 +50,8 @@ namespace Tormera.Data.Binary
 
 			MemoryStream stream = new MemoryStream(Data);
 
-			byte VSetting = (byte) stream.ReadByte();
+			// An empty payload reads as both operations off.
+			byte VSetting = (byte) Math.Max(stream.ReadByte(), 0);
 			// The low nibble holds the serial operation and the high nibble holds the opto
 			// operation.
 			_serialOperation = (ADRViolationSerialOperation)(VSetting & 0xF);

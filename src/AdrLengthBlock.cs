@@ -18,6 +18,7 @@ namespace Tormera.Data.Binary
         public AdrLengthBlock()
         {
             _length = new ADRData();
+            _data = new byte[0];
         }
 
         public AdrLengthBlock(Stream input)
@@ -46,8 +47,6 @@ namespace Tormera.Data.Binary
         public override string ToString()
         {
             var sw = new StringWriter();
-            // With the parameterless constructor, Data is still null and the byte loop below
-            // throws.
             sw.WriteLine(string.Format(AdrLengthBlockText.DataLength, _length.Value));
             var s = new System.Text.StringBuilder(AdrLengthBlockText.DataString);
             for (int a = _data.GetLowerBound(0); a <= _data.GetUpperBound(0); a++)
@@ -70,9 +69,9 @@ namespace Tormera.Data.Binary
         {
             _length = new ADRData(input);
             _data = new byte[_length.Value];
-            // Read returns fewer bytes if the stream ends early; the unread tail stays zero
-            // without any error.
-            input.Read(_data, 0, _length.Value);
+            // Reads until the body is in or the stream ends; if it ends early, the unread tail
+            // stays zero without any error.
+            input.ReadAtLeast(_data, _length.Value, false);
         }
 
         public virtual bool Write(Stream output)

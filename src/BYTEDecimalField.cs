@@ -101,9 +101,8 @@ namespace Tormera.Data.Binary
 
 		public virtual bool Write(Stream oStream)
 		{
-			// Truncated, not rounded: 1.27 becomes 12. Floating error can push a value like 0.3
-			// down by one step.
-			byte tmp = (byte) (data * 10);
+			// Rounded to the nearest tenth: 1.27 becomes 13.
+			byte tmp = (byte) Math.Round(data * 10, MidpointRounding.AwayFromZero);
 			oStream.WriteByte(tmp);
 
 			return true;

@@ -194,6 +194,7 @@ namespace Tormera.Data.Binary.Tests
             Assert.False(block.ViolationInUse(ADRViolationFlag.MaxWheelWeight, ADRViolationOutput.SerialOrOpto));
             Assert.Equal(0, block.MaxWheelWeight);
             Assert.Equal("Violation Block, " + NL + "serialOutputOperation: Off optoOutputOperation: Always on " + NL, block.ToString());
+            Assert.Equal("Violation Block, " + NL + "serialOutputOperation: Off optoOutputOperation: Off " + NL, new ADRViolationBlock(Bytes(0x00, 0x00)).ToString());
         }
     }
 }

@@ -58,6 +58,8 @@ namespace Tormera.Data.Binary.Tests
 
             Assert.Equal(12.3, field.Val);
             Assert.Equal(new byte[] { 123 }, Written(field));
+            field.Val = 0.3 - 0.1;
+            Assert.Equal(new byte[] { 2 }, Written(field));
         }
 
         [Fact]
