@@ -84,9 +84,9 @@ namespace Tormera.Data.Binary
 		/// <summary>
 		/// The stored byte is ten times the value. For example, byte 123 reads as 12.3.
 		/// </summary>
-		public virtual void Read(Stream oStream)
+		public virtual void Read(Stream iStream)
 		{
-			double value = (double) oStream.ReadByte();
+			double value = (double) iStream.ReadByte();
 			if (value < 0)
 			{
 				throw new EndOfStreamException("End of stream.");

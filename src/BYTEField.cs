@@ -74,11 +74,11 @@ namespace Tormera.Data.Binary
 			}
 		}
 
-		public virtual void Read(Stream oStream)
+		public virtual void Read(Stream iStream)
 		{
 			// ReadByte returns -1 at end of stream. This is checked before the cast, which would
 			// otherwise turn it into 255.
-			int value = oStream.ReadByte();
+			int value = iStream.ReadByte();
 			if (value < 0)
 			{
 				throw new EndOfStreamException("End of stream.");

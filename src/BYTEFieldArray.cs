@@ -52,10 +52,10 @@ namespace Tormera.Data.Binary
 			}
 		}
 
-		public void Read(Stream oStream)
+		public void Read(Stream iStream)
 		{
 			for (int i = data.GetLowerBound(0); i <= data.GetUpperBound(0); i++)
-				data[i].Read(oStream);
+				data[i].Read(iStream);
 		}
 		
 		public bool Write(Stream oStream)
