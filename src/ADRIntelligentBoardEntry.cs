@@ -210,7 +210,7 @@ namespace Tormera.Data.Binary
 	        
             outputText.Write("{0}: {1:x} ", ADREquipmentInfoBlockText.SlotAttribute, entry.BoardSlot);
             // The type is shown as its number, so an unknown type byte still prints.
-            outputText.Write("{0}: {1} ", ADREquipmentInfoBlockText.TypeAttribute, ((int) entry.BoardType).ToString("D"));
+            outputText.Write("{0}: {1} ", ADREquipmentInfoBlockText.TypeAttribute, entry.BoardType.ToString("D"));
 
             if (MEDIASIZEVALIDTYPES.Contains(entry.BoardType))
                 outputText.Write("{0}: {1} ", ADREquipmentInfoBlockText.MediaSizeAttribute, entry.MediaSize);

@@ -78,15 +78,14 @@ namespace Tormera.Data.Binary
                     }
                     else
                     {
-                        mDate = new System.DateTime(iYear, iMonth, iDay, iHour, iMinute, iSecond, 0, System.Globalization.CultureInfo.InvariantCulture.Calendar);
+                        mDate = new DateTime(iYear, iMonth, iDay, iHour, iMinute, iSecond, 0, System.Globalization.CultureInfo.InvariantCulture.Calendar);
                     }
 
                     // A day of week that disagrees with the date is taken as a corrupt record and
                     // rejected.
                     if (iDayOfWeek != (int)mDate.DayOfWeek)
                     {
-                        string msg = "Day of week does not match date in ADR RTC structure. (Expected {0} - {1}, saw {2})".FormatWith((int)mDate.DayOfWeek, mDate.DayOfWeek, iDayOfWeek);
-                        throw new ArgumentException(msg);
+                        throw new ArgumentException("Day of week does not match date in ADR RTC structure. (Expected {0} - {1}, saw {2})".FormatWith((int)mDate.DayOfWeek, mDate.DayOfWeek, iDayOfWeek));
                     }
                 }
                 catch (ArgumentOutOfRangeException)
@@ -121,9 +120,9 @@ namespace Tormera.Data.Binary
             if (_dayCompatibilityFlag)
             {
                 var prevDay = mDate.AddDays(-1);
-                oStream.WriteByte((byte)0);
-                oStream.WriteByte((byte)0);
-                oStream.WriteByte((byte)24);
+                oStream.WriteByte(0);
+                oStream.WriteByte(0);
+                oStream.WriteByte(24);
                 oStream.WriteByte((byte)prevDay.Day);
                 oStream.WriteByte((byte)prevDay.Month);
                 oStream.WriteByte((byte)(prevDay.Year % 100));

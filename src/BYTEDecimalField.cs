@@ -86,7 +86,7 @@ namespace Tormera.Data.Binary
 		/// </summary>
 		public virtual void Read(Stream iStream)
 		{
-			double value = (double) iStream.ReadByte();
+			double value = iStream.ReadByte();
 			if (value < 0)
 			{
 				throw new EndOfStreamException("End of stream.");
@@ -102,8 +102,7 @@ namespace Tormera.Data.Binary
 		public virtual bool Write(Stream oStream)
 		{
 			// Rounded to the nearest tenth: 1.27 becomes 13.
-			byte tmp = (byte) Math.Round(data * 10, MidpointRounding.AwayFromZero);
-			oStream.WriteByte(tmp);
+			oStream.WriteByte((byte) Math.Round(data * 10, MidpointRounding.AwayFromZero));
 
 			return true;
 		}

@@ -117,8 +117,7 @@ namespace Tormera.Data.Binary
 				if (index >= 0)
 				{
 					// For example, field "Gap" at index 2 is reported as "Gap[2]".
-					string fieldName = string.Format("{0}[{1}]", e.FieldName, index);
-					e.FieldName = fieldName;
+					e.FieldName = string.Format("{0}[{1}]", e.FieldName, index);
 				}
 
 				OutOfRange(this, e);

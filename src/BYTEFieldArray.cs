@@ -121,8 +121,7 @@ namespace Tormera.Data.Binary
                 if (index >= 0)
                 {
                     // For example, "Speed" at index 0 becomes "Speed[0]".
-                    string fieldName = string.Format("{0}[{1}]", e.FieldName, index);
-                    e.FieldName = fieldName;
+                    e.FieldName = string.Format("{0}[{1}]", e.FieldName, index);
                 }
 
                 OutOfRange(this, e);
